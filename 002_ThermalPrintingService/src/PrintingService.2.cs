@@ -63,7 +63,7 @@ namespace ThermalPrintingService
                 // Keeps two callers of this method from opening the file at the same time.
                 lock (objLock)
                 {
-                    LogFilePath = AppDomain.CurrentDomain.BaseDirectory + "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+                    LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
 
                     objWriter = new StreamWriter(LogFilePath, true);
                     objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");

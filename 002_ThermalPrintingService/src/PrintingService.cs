@@ -99,8 +99,8 @@ namespace ThermalPrintingService
         {
             Program.MyService = this;
             InitializeComponent();
-            ConfigFilePath = AppDomain.CurrentDomain.BaseDirectory + "config.ini";
-            LogFilePath = AppDomain.CurrentDomain.BaseDirectory + "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+            ConfigFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config.ini");
+            LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
         }
         protected override void OnStart(string[] args)
         {
@@ -335,7 +335,7 @@ namespace ThermalPrintingService
             {
                 lock (objLock)
                 {
-                    LogFilePath = AppDomain.CurrentDomain.BaseDirectory + "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+                    LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
                     objWriter = new StreamWriter(LogFilePath, true);
                     objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + Message);
                   

@@ -74,6 +74,7 @@ namespace UnInstallCustomAction
 
                 WriteLineIfNotSilent("Deleting Shortcuts...");
                 Thread.Sleep(500);
+                DeleteShortCuts();
 
                 Thread.Sleep(2000);
             }

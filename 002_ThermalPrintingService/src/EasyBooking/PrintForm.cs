@@ -60,7 +60,7 @@ namespace ThermalPrintingService.EasyBooking
         {
             try
             {
-                LogFilePath = AppDomain.CurrentDomain.BaseDirectory + "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+                LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
                 this.objEBPrintData = PrintData;
 
                 this._CardNumberMaskLength = System.Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength);
@@ -104,7 +104,7 @@ namespace ThermalPrintingService.EasyBooking
             {
                 lock (objLock)
                 {
-                    LogFilePath = AppDomain.CurrentDomain.BaseDirectory + "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt";
+                    LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
 
                     objWriter = new StreamWriter(LogFilePath, true);
                     objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");
