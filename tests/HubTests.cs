@@ -29,9 +29,14 @@ namespace BackEnd.Tests
             }
         }
 
+        static string PrintedPdf(string method, string argument)
+        {
+            return Printer.PrintedPdf(() => Assert.Equal("{\"I\":\"7\",\"R\":true}", Call(method, argument)));
+        }
+
         static string Print(string method, string argument)
         {
-            return Printer.PrintedText(() => Assert.Equal("{\"I\":\"7\",\"R\":true}", Call(method, argument)));
+            return Printer.Text(PrintedPdf(method, argument));
         }
 
         static string Receipt(string settings, string pass)
@@ -42,8 +47,9 @@ namespace BackEnd.Tests
         [Fact]
         public void PrintPassPrintsTheUserPass()
         {
-            string text = Print("PrintPass", "{\"Username\":\"JDOE42\",\"Password\":\"secret\",\"UsernameLabel\":\"User\",\"PasswordLabel\":\"Pass\",\"TemplateName\":\"Adult\",\"PrintType\":true,\"PrintPassword\":true,\"PrintHeader\":true,\"Header\":\"City Library\",\"PrintFooter\":true,\"Footer\":\"Thanks\",\"PrintTimeStamp\":true,\"PrintFLECustomPasses\":true,\"IsCustomPass\":true,\"PrintFirstName\":true,\"FirstName\":\"John\",\"FirstNameLabel\":\"First\",\"PrintLastName\":true,\"LastName\":\"Doe\",\"LastNameLabel\":\"Last\",\"PrintEmail\":true,\"Email\":\"jd@example.org\",\"EmailLabel\":\"Mail\"}");
-            Assert.Matches(@"City Library\s+Adult\s+User:\s+JDOE42\s+Pass:\s+secret\s+First: John\s+Last: Doe\s+Mail: jd@example.org\s+Thanks\s+Printed : ", text);
+            string pdf = PrintedPdf("PrintPass", "{\"Username\":\"JDOE42\",\"Password\":\"secret\",\"UsernameLabel\":\"User\",\"PasswordLabel\":\"Pass\",\"TemplateName\":\"Adult\",\"PrintType\":true,\"PrintPassword\":true,\"PrintHeader\":true,\"Header\":\"City Library\",\"PrintFooter\":true,\"Footer\":\"Thanks\",\"PrintTimeStamp\":true,\"PrintFLECustomPasses\":true,\"IsCustomPass\":true,\"PrintFirstName\":true,\"FirstName\":\"John\",\"FirstNameLabel\":\"First\",\"PrintLastName\":true,\"LastName\":\"Doe\",\"LastNameLabel\":\"Last\",\"PrintEmail\":true,\"Email\":\"jd@example.org\",\"EmailLabel\":\"Mail\"}");
+            Assert.Matches(@"City Library\s+Adult\s+User:\s+JDOE42\s+Pass:\s+secret\s+First: John\s+Last: Doe\s+Mail: jd@example.org\s+Thanks\s+Printed : ", Printer.Text(pdf));
+            Assert.Equal("CODE-39:JDOE42", Printer.Barcodes(pdf));
         }
 
         [Fact]

@@ -101,8 +101,8 @@ namespace BackEnd.Tests
 
         static string[] Pdfs() => Directory.Exists(Folder) ? Directory.GetFiles(Folder, "*.pdf") : new string[0];
 
-        /// <summary>Runs the action and returns the text of the page that it printed.</summary>
-        public static string PrintedText(Action print)
+        /// <summary>Runs the action and returns the PDF of the page that it printed.</summary>
+        public static string PrintedPdf(Action print)
         {
             string[] before = Pdfs();
             print();
@@ -118,8 +118,23 @@ namespace BackEnd.Tests
                 Thread.Sleep(400);
                 return stable;
             }, "a printed page", 30);
-            var text = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-            return text.StandardOutput.ReadToEnd();
+            return pdf;
+        }
+
+        public static string Text(string pdf) => Output("pdftotext", "-layout \"" + pdf + "\" -");
+
+        /// <summary>The barcodes that can be read off the page, as zbarimg names them.</summary>
+        public static string Barcodes(string pdf)
+        {
+            string png = Path.GetTempFileName();
+            Output("pdftoppm", "-png -r 150 -singlefile \"" + pdf + "\" \"" + png + "\"");
+            return Output("zbarimg", "-q \"" + png + ".png\"").Trim();
+        }
+
+        static string Output(string program, string arguments)
+        {
+            var process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+            return process.StandardOutput.ReadToEnd();
         }
     }
 }
