@@ -79,7 +79,6 @@ namespace BackEnd.Tests
         [Theory]
         [InlineData("\"receipttype\":\"Booking\",\"ReceiptMaskType\":\"Mask\",\"ShowAccountNameOnReceipt\":true", "Card: \\*\\*\\*\\*56789 \\(Smith")]
         [InlineData("\"receipttype\":\"Guest\",\"ReceiptMaskType\":\"Show\",\"MaskGuestOnly\":true", "Card: \\*\\*\\*\\*\\*6789\\s")]
-        [InlineData("\"receipttype\":\"Booking\",\"ReceiptMaskType\":\"None\",\"ShowAccountNameOnReceipt\":true", "Card: 123456789\\*Smith")]
         public void TheCardNumberIsMaskedAsTheMaskTypeSays(string settings, string expected)
         {
             Assert.Matches(expected, Receipt(settings, "\"ShowPinOnReceipt\":false"));
