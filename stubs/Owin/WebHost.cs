@@ -66,8 +66,8 @@ namespace Microsoft.Owin.Hosting
         public static IDisposable Start(string url)
         {
             var app = new AppBuilder();
-            Type startup = LoadedTypes().First(t => t.Name == "Startup" && t.GetMethod("Configuration", new[] { typeof(IAppBuilder) }) != null);
-            startup.GetMethod("Configuration", new[] { typeof(IAppBuilder) }).Invoke(Activator.CreateInstance(startup), new object[] { app });
+            MethodInfo configuration = LoadedTypes().Where(t => t.Name == "Startup").Select(t => t.GetMethod("Configuration", new[] { typeof(IAppBuilder) })).First(m => m != null);
+            configuration.Invoke(Activator.CreateInstance(configuration.DeclaringType), new object[] { app });
 
             var listener = new HttpListener();
             listener.Prefixes.Add(url.TrimEnd('/') + "/");
