@@ -21,10 +21,11 @@ namespace BackEnd.Tests
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "BackEnd.sln")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
+            string bin = Path.Combine(root, "bin");
             Dir = Path.Combine(Path.GetTempPath(), "backend-" + Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(Path.Combine(root, "bin"), "*", SearchOption.AllDirectories))
+            foreach (string file in Directory.GetFiles(bin, "*", SearchOption.AllDirectories))
             {
-                string target = Dir + file.Substring(Path.Combine(root, "bin").Length);
+                string target = Dir + file.Substring(bin.Length);
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 if (!Path.GetFileName(file).StartsWith("logs_") && Path.GetFileName(file) != "config.ini")
                     File.Copy(file, target);
@@ -39,22 +40,33 @@ namespace BackEnd.Tests
 
         public Process Start(string program, string arguments, string folder = "")
         {
+            return Launch(program, arguments, Path.Combine(Dir, folder));
+        }
+
+        /// <summary>Runs a program in the install to its end and returns what it printed.</summary>
+        public string Run(string program, string arguments, string folder = "")
+        {
+            return Output(program, arguments, Path.Combine(Dir, folder));
+        }
+
+        /// <summary>Runs a program to its end and returns what it printed.</summary>
+        public static string Output(string program, string arguments, string workingDirectory = "")
+        {
+            Process process = Launch(program, arguments, workingDirectory);
+            string output = process.StandardOutput.ReadToEnd();
+            Assert.True(process.WaitForExit(60000), program + " " + arguments + " did not exit");
+            return output;
+        }
+
+        static Process Launch(string program, string arguments, string workingDirectory)
+        {
             var info = new ProcessStartInfo(program, arguments)
             {
-                WorkingDirectory = Path.Combine(Dir, folder),
+                WorkingDirectory = workingDirectory,
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             };
             return Process.Start(info);
-        }
-
-        /// <summary>Runs a program to its end and returns what it printed.</summary>
-        public string Run(string program, string arguments, string folder = "")
-        {
-            Process process = Start(program, arguments, folder);
-            string output = process.StandardOutput.ReadToEnd();
-            Assert.True(process.WaitForExit(60000), program + " " + arguments + " did not exit");
-            return output;
         }
 
         public static void WaitFor(Func<bool> condition, string what, int seconds = 60)
@@ -121,20 +133,14 @@ namespace BackEnd.Tests
             return pdf;
         }
 
-        public static string Text(string pdf) => Output("pdftotext", "-layout \"" + pdf + "\" -");
+        public static string Text(string pdf) => Install.Output("pdftotext", "-layout \"" + pdf + "\" -");
 
         /// <summary>The barcodes that can be read off the page, as zbarimg names them.</summary>
         public static string Barcodes(string pdf)
         {
             string png = Path.GetTempFileName();
-            Output("pdftoppm", "-png -r 150 -singlefile \"" + pdf + "\" \"" + png + "\"");
-            return Output("zbarimg", "-q \"" + png + ".png\"").Trim();
-        }
-
-        static string Output(string program, string arguments)
-        {
-            var process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
-            return process.StandardOutput.ReadToEnd();
+            Install.Output("pdftoppm", "-png -r 150 -singlefile \"" + pdf + "\" \"" + png + "\"");
+            return Install.Output("zbarimg", "-q \"" + png + ".png\"").Trim();
         }
     }
 }
