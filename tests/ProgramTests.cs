@@ -32,12 +32,18 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void UninstallerTriesToStartTheUninstallBatchFile()
+        public void UninstallerDeletesTheLogsAndTheShortcut()
         {
             var install = new Install();
-            string output = install.Run("mono", "UnInstallCustomAction.exe");
-            // A .bat cannot be started here, and the uninstaller prints why.
-            Assert.Equal("Access denied", output.Trim());
+            string log = Path.Combine(install.Dir, "logs_20261214.txt");
+            string otherLog = Path.Combine(install.Dir, "logs_configapp.txt");
+            string shortcut = Path.Combine(install.Dir, Path.GetFileName(install.Dir) + ".url");
+            foreach (string file in new[] { log, otherLog, shortcut })
+                File.WriteAllText(file, "");
+            install.Run("mono", "UnInstallCustomAction.exe");
+            Assert.False(File.Exists(log));
+            Assert.True(File.Exists(otherLog));
+            Assert.False(File.Exists(shortcut));
         }
     }
 }

@@ -107,15 +107,15 @@ namespace UnInstallCustomAction
                 var fileName = "";
                 var now = DateTime.Now;
                 var files = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory).ToList();
-                // Only files whose own name, the part after the last backslash, starts with
+                // Only files whose own name, the part after the last path separator, starts with
                 // "logs_20" are removed. For example, "C:\App\logs_2024.txt" matches, while
                 // "C:\App\app_logs_2024.txt" does not.
-                files = files.Where(f => f.Split('\\')[f.Split('\\').Length - 1]
+                files = files.Where(f => f.Split(Path.DirectorySeparatorChar)[f.Split(Path.DirectorySeparatorChar).Length - 1]
                     .StartsWith("logs_20")).ToList();
 
                 files.ForEach(f =>
                 {
-                    fileName = f.Split('\\')[f.Split('\\').Length - 1];
+                    fileName = f.Split(Path.DirectorySeparatorChar)[f.Split(Path.DirectorySeparatorChar).Length - 1];
                     // Each file has its own try, so one locked file does not stop the rest from
                     // being deleted.
                     try
@@ -146,7 +146,7 @@ namespace UnInstallCustomAction
                 var currentPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 // The shortcut is named after the last folder of the install path. For example,
                 // "C:\Apps\Printer" gives "Printer.url".
-                var appName = currentPath.Split('\\')[currentPath.Split('\\').Length - 1];
+                var appName = currentPath.Split(Path.DirectorySeparatorChar)[currentPath.Split(Path.DirectorySeparatorChar).Length - 1];
 
                 var desktopFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory);
                 var fileName = appName + ".url";
