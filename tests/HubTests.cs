@@ -64,7 +64,7 @@ namespace BackEnd.Tests
         public void PrintPassEBPrintsABookingReceipt()
         {
             string text = Receipt("\"receipttype\":\"Booking\",\"isguestpass\":true,\"ReceiptMaskType\":\"Show\",\"ShowAccountNameOnReceipt\":true,\"PrintBarcode\":true,\"ReceiptFooterTextAlign\":\"Center\",\"LineFeeds\":2", "\"ShowPinOnReceipt\":true,\"ShowFooter\":true,\"Footer\":\"Bye\"");
-            Assert.Matches(@"Card: \*\*\*\*\*6789 \(Smith\s+PIN: 4321\s+Date: 2026-12-14\s+Start Time: 10:00\s+End Time: 11:00\s+Type: Study Room\s+Resource: Room 1\s+B-?\s+y-?\s+e", text);
+            Assert.Matches(@"Card: \*\*\*\*\*6789 \(Smith\)\s+PIN: 4321\s+Date: 2026-12-14\s+Start Time: 10:00\s+End Time: 11:00\s+Type: Study Room\s+Resource: Room 1\s+B-?\s+y-?\s+e", text);
         }
 
         [Theory]
@@ -77,7 +77,7 @@ namespace BackEnd.Tests
         }
 
         [Theory]
-        [InlineData("\"receipttype\":\"Booking\",\"ReceiptMaskType\":\"Mask\",\"ShowAccountNameOnReceipt\":true", "Card: \\*\\*\\*\\*56789 \\(Smith")]
+        [InlineData("\"receipttype\":\"Booking\",\"ReceiptMaskType\":\"Mask\",\"ShowAccountNameOnReceipt\":true", "Card: \\*\\*\\*\\*56789 \\(Smith\\)")]
         [InlineData("\"receipttype\":\"Guest\",\"ReceiptMaskType\":\"Show\",\"MaskGuestOnly\":true", "Card: \\*\\*\\*\\*\\*6789\\s")]
         public void TheCardNumberIsMaskedAsTheMaskTypeSays(string settings, string expected)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Xunit;
 
@@ -16,6 +17,23 @@ namespace BackEnd.Tests
                 Assert.Contains("Assembly Name: ThermalPrintingService", service.Log);
                 Assert.StartsWith("PDF,Code39,Medium,Auto-PrintingService," + DateTime.Now.ToString("yyyy/MM/dd"), File.ReadAllText(service.Install.ConfigIni));
                 Assert.Contains("Printing Server running on http://127.0.0.1:8080", service.Log);
+            }
+        }
+
+        [Fact]
+        public void StartGoesOnWhenTheLogCannotBeWritten()
+        {
+            var install = new Install();
+            // A folder where the day's log file belongs makes every log write fail.
+            Directory.CreateDirectory(Path.Combine(install.Dir, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt"));
+            Process process = install.Start("mono-service", "--no-daemon -l:service.lock ThermalPrintingService.exe");
+            try
+            {
+                Install.WaitFor(() => File.Exists(install.ConfigIni), "the config that the start writes");
+            }
+            finally
+            {
+                process.Kill();
             }
         }
 

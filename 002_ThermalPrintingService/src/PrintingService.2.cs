@@ -42,8 +42,10 @@ namespace ThermalPrintingService
             }
             catch (Exception ex)
             {
-                MessageBox.Show("Error in main. " + ex.Message);
-                LogWriter("PRINTING SERVICE FAILED STARTED");
+                // A service has no desktop to show a dialog on, so the log keeps the error.
+                if (Environment.UserInteractive)
+                    MessageBox.Show("Error in main. " + ex.Message);
+                LogWriter("PRINTING SERVICE FAILED STARTED. " + ex.Message);
             }
         }
 
@@ -65,15 +67,18 @@ namespace ThermalPrintingService
                 {
                     LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
 
-                    objWriter = new StreamWriter(LogFilePath, true);
-                    objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");
-                    objWriter.Close();
+                    using (objWriter = new StreamWriter(LogFilePath, true))
+                    {
+                        objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");
+                        objWriter.Close();
+                    }
                 }
             }
 
             catch (Exception ex)
             {
-                MessageBox.Show("Error occured in DeletionService.cs insside LogWriter. " + ex.Message);
+                if (Environment.UserInteractive)
+                    MessageBox.Show("Error occured in DeletionService.cs insside LogWriter. " + ex.Message);
             }
         }
     }

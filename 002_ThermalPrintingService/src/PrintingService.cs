@@ -135,10 +135,11 @@ namespace ThermalPrintingService
                     {
                         LogWriter("Invalid Parameters found in Config File.");
                         LogWriter("Setting Automatic Printer Configurations.");
-                        List<string> Printers = GetInstalledPrinter(0);
+                        int DefaultPrinterIndex = 0;
+                        List<string> Printers = GetInstalledPrinter(ref DefaultPrinterIndex);
                         if (Printers.Count != 0)
                         {
-                            ConfigParams.PrinterName = Printers[0];
+                            ConfigParams.PrinterName = Printers[Math.Max(DefaultPrinterIndex, 0)];
                         }
                         else
                         {
@@ -156,10 +157,11 @@ namespace ThermalPrintingService
                 {
                     LogWriter("Setting Automatic Printer Configurations.");
                     LogWriter("Getting Installed Printers.");
-                    List<string> Printers = GetInstalledPrinter(0);
+                    int DefaultPrinterIndex = 0;
+                    List<string> Printers = GetInstalledPrinter(ref DefaultPrinterIndex);
                     if (Printers.Count != 0)
                     {
-                        ConfigParams.PrinterName = Printers[0];
+                        ConfigParams.PrinterName = Printers[Math.Max(DefaultPrinterIndex, 0)];
                     }
                     else
                     {
@@ -240,7 +242,7 @@ namespace ThermalPrintingService
             }
         }
 
-        public List<string> GetInstalledPrinter(int DefaultPrinterIndex = -1)
+        public List<string> GetInstalledPrinter(ref int DefaultPrinterIndex)
         {
             LogWriter("GetInstalledPrinter(" + DefaultPrinterIndex + ")");
 
@@ -250,26 +252,30 @@ namespace ThermalPrintingService
             LogWriter("Creating Instance of ObjectQuery with Query: SELECT * FROM Win32_Printer");
             ObjectQuery oQuery = new ObjectQuery("SELECT * FROM Win32_Printer");
             LogWriter("Creating Instance of ManagementObjectSearcher with oQuery : " + oQuery.ToString());
-            ManagementObjectSearcher moSearcher = new ManagementObjectSearcher(oQuery);
-            LogWriter("Getting ManagementObjectCollection Instance with moSearcher: " + moSearcher.ToString());
-            ManagementObjectCollection moCollection = moSearcher.Get();
-            List<string> printersCollection = new List<string>();
-            LogWriter("Iterating ManagementObjectCollection");
-            foreach (ManagementObject mo in moCollection)
+            using (ManagementObjectSearcher moSearcher = new ManagementObjectSearcher(oQuery))
             {
-                if ((bool)mo["Network"] == false && (bool)mo["Local"] == true) // filter network and local printers
+                LogWriter("Getting ManagementObjectCollection Instance with moSearcher: " + moSearcher.ToString());
+                using (ManagementObjectCollection moCollection = moSearcher.Get())
                 {
-                    string pname = (string)mo["Name"];
-                    LogWriter("ManagementObject Name: " + pname);
-                    if (printersCollection.Where(p => p.Contains(pname)).ToList().Count > 0)
+                    List<string> printersCollection = new List<string>();
+                    LogWriter("Iterating ManagementObjectCollection");
+                    foreach (ManagementObject mo in moCollection)
                     {
-                        continue;
-                    }
+                        if ((bool)mo["Network"] == false && (bool)mo["Local"] == true) // filter network and local printers
+                        {
+                            string pname = (string)mo["Name"];
+                            LogWriter("ManagementObject Name: " + pname);
+                            if (printersCollection.Where(p => p.Contains(pname)).ToList().Count > 0)
+                            {
+                                continue;
+                            }
 
-                    printers.Add(pname);
-                    if ((bool)mo["Default"])
-                    {
-                        DefaultPrinterIndex = printers.IndexOf(pname);
+                            printers.Add(pname);
+                            if ((bool)mo["Default"])
+                            {
+                                DefaultPrinterIndex = printers.IndexOf(pname);
+                            }
+                        }
                     }
                 }
             }
@@ -336,15 +342,19 @@ namespace ThermalPrintingService
                 lock (objLock)
                 {
                     LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
-                    objWriter = new StreamWriter(LogFilePath, true);
-                    objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + Message);
-                  
-                    objWriter.Close();
+                    using (objWriter = new StreamWriter(LogFilePath, true))
+                    {
+                        objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + Message);
+
+                        objWriter.Close();
+                    }
                 }
             }
             catch (Exception exc)
             {
-                System.Windows.Forms.MessageBox.Show("Error occured in PrintingService.cs insside LogWriter. " + exc.ToString());
+                // A service has no desktop to show a dialog on.
+                if (Environment.UserInteractive)
+                    System.Windows.Forms.MessageBox.Show("Error occured in PrintingService.cs insside LogWriter. " + exc.ToString());
             }
         }
 
@@ -427,6 +437,7 @@ namespace ThermalPrintingService
             catch(Exception ex)
             {
                 LogWriter("Error while printing paymengt receipt: " + ex.ToString());
+                throw;
             }
             
         }
@@ -517,7 +528,8 @@ namespace ThermalPrintingService
                         H = H + Convert.ToInt32(_UserPass.NormalFont.GetHeight()) * _UserPass.TemplateName.Split('\n').Length;
                     }
 
-                    e.Graphics.DrawImage(objBarcode.GetImage(), 12, H + 10, 250, qrHeight + H);
+                    using (Image barcodeImage = objBarcode.GetImage())
+                        e.Graphics.DrawImage(barcodeImage, 12, H + 10, 250, qrHeight + H);
                     e.Graphics.FillRectangle(System.Drawing.Brushes.White, 12, H + qrTxtHeight, 250, qrHeight + H);
                     H = H + qrHeight;
 
@@ -563,11 +575,13 @@ namespace ThermalPrintingService
                 catch (Exception ex)
                 {
                     LogWriter("Error while printing pass level-1. " + ex.ToString());
+                    throw;
                 }
             }
             catch (Exception exc)
             {
                 LogWriter("Error PrintPage : " + exc.ToString());
+                throw;
             }
         }
         #endregion
@@ -577,16 +591,17 @@ namespace ThermalPrintingService
         {
             // Create new registry key object
 
-            RegistryKey rkey = Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", RegistryKeyPermissionCheck.ReadSubTree);
-
-            if (rkey != null)
+            using (RegistryKey rkey = Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", RegistryKeyPermissionCheck.ReadSubTree))
             {
-                // Get processor name from registy key value
-
-                if (rkey.GetValue("ProcessorNameString") != null)
+                if (rkey != null)
                 {
-                    LogWriter("\n\nDisplaying Processor Name....");
-                    LogWriter(rkey.GetValue("ProcessorNameString").ToString());
+                    // Get processor name from registy key value
+
+                    if (rkey.GetValue("ProcessorNameString") != null)
+                    {
+                        LogWriter("\n\nDisplaying Processor Name....");
+                        LogWriter(rkey.GetValue("ProcessorNameString").ToString());
+                    }
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         readonly List<ManagementObject> objects;
 
@@ -47,6 +47,10 @@ namespace System.Management
         public IEnumerator GetEnumerator()
         {
             return objects.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -106,15 +106,19 @@ namespace ThermalPrintingService.EasyBooking
                 {
                     LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
 
-                    objWriter = new StreamWriter(LogFilePath, true);
-                    objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");
-                    objWriter.Close();
+                    using (objWriter = new StreamWriter(LogFilePath, true))
+                    {
+                        objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");
+                        objWriter.Close();
+                    }
                 }
             }
 
             catch (Exception ex)
             {
-                MessageBox.Show("Error occured in PrintingService.cs insside LogWriter. " + ex.ToString());
+                // A service has no desktop to show a dialog on.
+                if (Environment.UserInteractive)
+                    MessageBox.Show("Error occured in PrintingService.cs insside LogWriter. " + ex.ToString());
             }
         }
 
@@ -320,7 +324,7 @@ namespace ThermalPrintingService.EasyBooking
                         fill += objEBPrintData.ReceiptCardMaskCharacter.ToString();
                     }
                     intCurrentStep = 3;
-                    if (splitLibCard[0].Length >= Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength))
+                    if (splitLibCard[0].Trim().Length >= Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength))
                     {
                         intCurrentStep = 301;
                         strBarcode = fill + splitLibCard[0].Trim().Substring(splitLibCard[0].Trim().Length - Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength));
@@ -343,7 +347,7 @@ namespace ThermalPrintingService.EasyBooking
                     }
 
                     intCurrentStep = 6;
-                    if (splitLibCard[0].Length >= Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength))
+                    if (splitLibCard[0].Trim().Length >= Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength))
                     {
 
                         intCurrentStep = 60;
@@ -363,11 +367,11 @@ namespace ThermalPrintingService.EasyBooking
                 }
                 intCurrentStep = 9;
 
-                // The account name is appended after " (" only when the number held a separator.
+                // The account name is appended in parentheses only when the number held a separator.
                 if (splitLibCard.Length > 1 && objEBPrintData.ShowAccountNameOnReceipt)
                 {
                     intCurrentStep = 10;
-                    strBarcode = strBarcode + " (" + splitLibCard[1];
+                    strBarcode = strBarcode + " (" + splitLibCard[1] + ")";
                     intCurrentStep = 11;
                 }
 
@@ -436,7 +440,8 @@ namespace ThermalPrintingService.EasyBooking
                         }
                         intCurrentStep = 12;
                         int startpos = imageWidth / 2;
-                        e.Graphics.DrawImage(this._QRCode.GetImage(), (pageWidth - startpos), startPoint.Y, imageHeight, imageHeight);
+                        using (Image qrImage = this._QRCode.GetImage())
+                            e.Graphics.DrawImage(qrImage, (pageWidth - startpos), startPoint.Y, imageHeight, imageHeight);
                         startPoint.Y += imageHeight + 5;
                         intCurrentStep = 13;
                     }
@@ -479,7 +484,8 @@ namespace ThermalPrintingService.EasyBooking
                     int startpos = imageWidth / 2;
 
                     // Drawn 200 wide at every size. Only the height follows BarcodeSize.
-                    e.Graphics.DrawImage(this._Barcode.GetImage(), (pageWidth - startpos), startPoint.Y, 200, imageHeight);
+                    using (Image barcodeImage = this._Barcode.GetImage())
+                        e.Graphics.DrawImage(barcodeImage, (pageWidth - startpos), startPoint.Y, 200, imageHeight);
                     e.Graphics.FillRectangle(Brushes.White, startPoint.X, barcodeBlank, 250, barcodeSpace);
                     startPoint.Y += imageHeight - barcodeSpace + 5;
                     intCurrentStep = 20;
@@ -492,8 +498,9 @@ namespace ThermalPrintingService.EasyBooking
 
                 intCurrentStep = 22;
                 // Runs on every render. With LineFeeds 3, EpsonLineFeed off and a footer shown,
-                // the first print ends with 6 blank footer lines, and a second Print on the same
-                // instance adds 3 more.
+                // the print ends with 6 blank footer lines. The footer is put back after it is
+                // drawn, so a second Print on the same instance comes out the same.
+                string footerText = this._TextBoxFooter.Text;
                 for (int i = 0; i < Convert.ToInt32(objEBPrintData.LineFeeds); i++)
                 {
                     this._TextBoxFooter.Text = this._TextBoxFooter.Text + " " + Environment.NewLine;
@@ -501,6 +508,7 @@ namespace ThermalPrintingService.EasyBooking
 
                 intCurrentStep = 23;
                 startPoint = CreateHeaderFooter(e, this._TextBoxFooter, startPoint, e.Graphics.VisibleClipBounds.Width, ConvertAlignment(objEBPrintData.ReceiptFooterTextAlign), false, new Pen(Color.Red), passFont);
+                this._TextBoxFooter.Text = footerText;
                 // Blank padding lines leave no ink, so this 1x1 dot marks the bottom of the
                 // layout.
                 e.Graphics.FillRectangle(Brushes.Black, 0, startPoint.Y, 1, 1);
