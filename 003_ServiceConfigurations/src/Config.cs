@@ -58,12 +58,13 @@ namespace ServiceConfigurations
                 Common.ConfigParams.BarcodeSize = "Large";
                 Console.WriteLine("[ServiceConfigurations] Default barcode settings: " + Common.ConfigParams.BarcodeType + ", " + Common.ConfigParams.BarcodeSize);
                 
-                List<string> allPrinters = GetInstalledPrinter(0);
+                int DefaultPrinterIndex = 0;
+                List<string> allPrinters = GetInstalledPrinter(ref DefaultPrinterIndex);
                 
                 if (allPrinters.Count != 0)
                 {
-                    // This is whichever local printer WMI lists first.
-                    Common.ConfigParams.PrinterName = allPrinters[0];
+                    // The default local printer, or else whichever local printer WMI lists first.
+                    Common.ConfigParams.PrinterName = allPrinters[Math.Max(DefaultPrinterIndex, 0)];
                     Console.WriteLine("[ServiceConfigurations] Detected printer: " + Common.ConfigParams.PrinterName);
                 }
                 else
@@ -172,14 +173,15 @@ namespace ServiceConfigurations
                 Common.ConfigParams.BarcodeType = ddlBarcodeType.SelectedItem.ToString();
                 Common.ConfigParams.BarcodeSize = ddlBarcodeSize.SelectedItem.ToString();
 
-                List<String> allPrinters = GetInstalledPrinter(0);
+                int DefaultPrinterIndex = 0;
+                List<String> allPrinters = GetInstalledPrinter(ref DefaultPrinterIndex);
 
                 ddlPrinters.DataSource = allPrinters;
 
                 if (allPrinters.Count != 0)
                 {
-                    Common.ConfigParams.PrinterName = allPrinters[0];
-                    ddlPrinters.SelectedIndex = 0;
+                    Common.ConfigParams.PrinterName = allPrinters[Math.Max(DefaultPrinterIndex, 0)];
+                    ddlPrinters.SelectedIndex = Math.Max(DefaultPrinterIndex, 0);
                 }
                 else
                 {
@@ -301,24 +303,26 @@ namespace ServiceConfigurations
         }
 
 
-        private List<string> GetInstalledPrinter(int DefaultPrinterIndex)
+        private List<string> GetInstalledPrinter(ref int DefaultPrinterIndex)
         {
             string str;
             var allPrinters = new List<string>();
             DefaultPrinterIndex = -1;
             ObjectQuery query = new ObjectQuery("SELECT * FROM Win32_Printer");
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
-            ManagementObjectCollection coll = searcher.Get();
-            foreach (ManagementObject printer in coll)
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
+            using (ManagementObjectCollection coll = searcher.Get())
             {
-                // Only printers that are local and not flagged as network printers are listed.
-                if (!(bool)printer["Network"] && (bool)printer["Local"]) //Check whether local or network printer
+                foreach (ManagementObject printer in coll)
                 {
-                    str = (string)printer["Name"];
-                    allPrinters.Add(str);
-                    if ((bool)printer["Default"] == true)
+                    // Only printers that are local and not flagged as network printers are listed.
+                    if (!(bool)printer["Network"] && (bool)printer["Local"]) //Check whether local or network printer
                     {
-                        DefaultPrinterIndex = allPrinters.IndexOf(str);
+                        str = (string)printer["Name"];
+                        allPrinters.Add(str);
+                        if ((bool)printer["Default"] == true)
+                        {
+                            DefaultPrinterIndex = allPrinters.IndexOf(str);
+                        }
                     }
                 }
             }
@@ -348,6 +352,7 @@ namespace ServiceConfigurations
             catch (Exception ex)
             {
                 LogMessage("Failed to save configurations. " + ex.Message, !_isSilentMode);
+                throw;
             }
         }
 
