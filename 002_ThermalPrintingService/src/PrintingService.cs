@@ -139,7 +139,7 @@ namespace ThermalPrintingService
                         List<string> Printers = GetInstalledPrinter(ref DefaultPrinterIndex);
                         if (Printers.Count != 0)
                         {
-                            ConfigParams.PrinterName = Printers[Math.Max(DefaultPrinterIndex, 0)];
+                            ConfigParams.PrinterName = Printers[DefaultPrinterIndex];
                         }
                         else
                         {
@@ -161,7 +161,7 @@ namespace ThermalPrintingService
                     List<string> Printers = GetInstalledPrinter(ref DefaultPrinterIndex);
                     if (Printers.Count != 0)
                     {
-                        ConfigParams.PrinterName = Printers[Math.Max(DefaultPrinterIndex, 0)];
+                        ConfigParams.PrinterName = Printers[DefaultPrinterIndex];
                     }
                     else
                     {
@@ -248,7 +248,8 @@ namespace ThermalPrintingService
 
             string fullList = "";
             List<string> printers = new List<string>();
-            DefaultPrinterIndex = -1;
+            // The first printer, unless a later one is the default.
+            DefaultPrinterIndex = 0;
             LogWriter("Creating Instance of ObjectQuery with Query: SELECT * FROM Win32_Printer");
             ObjectQuery oQuery = new ObjectQuery("SELECT * FROM Win32_Printer");
             LogWriter("Creating Instance of ManagementObjectSearcher with oQuery : " + oQuery.ToString());

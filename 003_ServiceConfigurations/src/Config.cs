@@ -64,7 +64,7 @@ namespace ServiceConfigurations
                 if (allPrinters.Count != 0)
                 {
                     // The default local printer, or else whichever local printer WMI lists first.
-                    Common.ConfigParams.PrinterName = allPrinters[Math.Max(DefaultPrinterIndex, 0)];
+                    Common.ConfigParams.PrinterName = allPrinters[DefaultPrinterIndex];
                     Console.WriteLine("[ServiceConfigurations] Detected printer: " + Common.ConfigParams.PrinterName);
                 }
                 else
@@ -180,8 +180,8 @@ namespace ServiceConfigurations
 
                 if (allPrinters.Count != 0)
                 {
-                    Common.ConfigParams.PrinterName = allPrinters[Math.Max(DefaultPrinterIndex, 0)];
-                    ddlPrinters.SelectedIndex = Math.Max(DefaultPrinterIndex, 0);
+                    Common.ConfigParams.PrinterName = allPrinters[DefaultPrinterIndex];
+                    ddlPrinters.SelectedIndex = DefaultPrinterIndex;
                 }
                 else
                 {
@@ -307,7 +307,8 @@ namespace ServiceConfigurations
         {
             string str;
             var allPrinters = new List<string>();
-            DefaultPrinterIndex = -1;
+            // The first printer, unless a later one is the default.
+            DefaultPrinterIndex = 0;
             ObjectQuery query = new ObjectQuery("SELECT * FROM Win32_Printer");
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
             using (ManagementObjectCollection coll = searcher.Get())
