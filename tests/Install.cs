@@ -43,6 +43,9 @@ namespace BackEnd.Tests
             return Launch(program, arguments, Path.Combine(Dir, folder));
         }
 
+        /// <summary>Starts the printing service as its README says, under mono-service.</summary>
+        public Process StartService() => Start("mono-service", "--no-daemon -l:service.lock ThermalPrintingService.exe");
+
         /// <summary>Runs a program in the install to its end and returns what it printed.</summary>
         public string Run(string program, string arguments, string folder = "")
         {
@@ -87,7 +90,7 @@ namespace BackEnd.Tests
         {
             if (configIni != null)
                 File.WriteAllText(Install.ConfigIni, configIni);
-            process = Install.Start("mono-service", "--no-daemon -l:service.lock ThermalPrintingService.exe");
+            process = Install.StartService();
             Install.WaitFor(() => Install.Log().Contains("Printing Service Thread Started.") || process.HasExited, "the service to start");
         }
 

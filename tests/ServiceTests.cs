@@ -26,7 +26,7 @@ namespace BackEnd.Tests
             var install = new Install();
             // A folder where the day's log file belongs makes every log write fail.
             Directory.CreateDirectory(Path.Combine(install.Dir, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt"));
-            Process process = install.Start("mono-service", "--no-daemon -l:service.lock ThermalPrintingService.exe");
+            Process process = install.StartService();
             try
             {
                 Install.WaitFor(() => File.Exists(install.ConfigIni), "the config that the start writes");
