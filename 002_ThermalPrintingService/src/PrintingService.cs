@@ -219,7 +219,7 @@ namespace ThermalPrintingService
                             {
                                 LogWriter("Error occured inside thrd_HB sending HB. " + ex.ToString());
                             }
-                            Thread.Sleep(60000 * int.Parse("1"));
+                            Thread.Sleep(60000);
                         }
                     }
                     catch (Exception ex)
@@ -246,7 +246,6 @@ namespace ThermalPrintingService
         {
             LogWriter("GetInstalledPrinter(" + DefaultPrinterIndex + ")");
 
-            string fullList = "";
             List<string> printers = new List<string>();
             // The first printer, unless a later one is the default.
             DefaultPrinterIndex = 0;
@@ -280,8 +279,6 @@ namespace ThermalPrintingService
                     }
                 }
             }
-            if(fullList.EndsWith(","))
-                fullList = fullList.Substring(0, fullList.Length - 1);
             LogWriter("Method Execution Completed with PrinterCount: " + printers.Count);
             return printers;
         }
@@ -346,8 +343,6 @@ namespace ThermalPrintingService
                     using (objWriter = new StreamWriter(LogFilePath, true))
                     {
                         objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + Message);
-
-                        objWriter.Close();
                     }
                 }
             }
@@ -493,7 +488,7 @@ namespace ThermalPrintingService
         {
 			 try
             {
-            objBarcode.Symbology = (SymbologyType)Enum.Parse(typeof(SymbologyType), ConfigParams.BarcodeType); ;
+            objBarcode.Symbology = (SymbologyType)Enum.Parse(typeof(SymbologyType), ConfigParams.BarcodeType);
             objBarcode.Value = _UserPass.Username;
             int qrHeight = 0;
             int qrTxtHeight = 0;
@@ -508,7 +503,7 @@ namespace ThermalPrintingService
                             qrTxtHeight = qrTxtHeight + 42;
                             break;
                         case "Medium":
-                            qrHeight = Convert.ToInt32(125);
+                            qrHeight = 125;
                             qrTxtHeight = qrTxtHeight + 93;
                             break;
                         case "Large":

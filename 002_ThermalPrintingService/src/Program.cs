@@ -51,7 +51,7 @@ namespace ThermalPrintingService
 
         static void MyAppDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            LogWriter("Exception in AppDomain:\n" + ((Exception)e.ExceptionObject).Message.ToString());
+            LogWriter("Exception in AppDomain:\n" + ((Exception)e.ExceptionObject).Message);
         }
 
         /// <summary>
@@ -69,8 +69,7 @@ namespace ThermalPrintingService
 
                     using (objWriter = new StreamWriter(LogFilePath, true))
                     {
-                        objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");
-                        objWriter.Close();
+                        objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + Message);
                     }
                 }
             }
@@ -134,7 +133,6 @@ namespace ThermalPrintingService
                 {
                     //Instantiate Service Installer for removing services
                     ServiceInstaller ServiceInstallerObj = new ServiceInstaller();
-                    ServiceInstallerObj.Context = new InstallContext();
                     // Shares the running install context so the uninstall writes to the same
                     // install log.
                     ServiceInstallerObj.Context = this.Context;
