@@ -63,7 +63,7 @@ namespace ThermalPrintingService.EasyBooking
                 LogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
                 this.objEBPrintData = PrintData;
 
-                this._CardNumberMaskLength = System.Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength);
+                this._CardNumberMaskLength = objEBPrintData.ReceiptCardMaskLength;
                 this._PrintBarcode = objEBPrintData.printbarcode;
                 this._UserPass = objEBPrintData.pass;
 
@@ -108,8 +108,7 @@ namespace ThermalPrintingService.EasyBooking
 
                     using (objWriter = new StreamWriter(LogFilePath, true))
                     {
-                        objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + "" + Message + "");
-                        objWriter.Close();
+                        objWriter.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + Message);
                     }
                 }
             }
@@ -147,12 +146,12 @@ namespace ThermalPrintingService.EasyBooking
                 // are masked whenever ReceiptMaskType is not "None", whatever MaskGuestOnly says.
                 if (objEBPrintData.ReceiptMaskType != "None" && objEBPrintData.MaskGuestOnly == true && _ReceiptType == "Guest")
                 {
-                    _TextBody.Add("Card: " + ConvertLibraryCard(_UserPass.CardNumber, Convert.ToInt32(_CardNumberMaskLength)) + Environment.NewLine);
+                    _TextBody.Add("Card: " + ConvertLibraryCard(_UserPass.CardNumber, _CardNumberMaskLength) + Environment.NewLine);
                 }
                 else if (objEBPrintData.ReceiptMaskType != "None" && _ReceiptType != "Guest")
                 {
                     intCurrentStep = 2;
-                    _TextBody.Add("Card: " + ConvertLibraryCard(_UserPass.CardNumber, Convert.ToInt32(_CardNumberMaskLength)) + Environment.NewLine);
+                    _TextBody.Add("Card: " + ConvertLibraryCard(_UserPass.CardNumber, _CardNumberMaskLength) + Environment.NewLine);
                     intCurrentStep = 3;
                 }
                 else
@@ -252,7 +251,7 @@ namespace ThermalPrintingService.EasyBooking
                     {
                         this._QRCode.RegistrationKey = _BarcodeRegistrationKey;
                         this._QRCode.RegistrationName = _BarcodeRegistrationName;
-                        this._QRCode.Symbology = (SymbologyType)Enum.Parse(typeof(SymbologyType), "QRCode");
+                        this._QRCode.Symbology = SymbologyType.QRCode;
                         this._QRCode.Value = _UserPass.QRCode;
                     }
                 }
@@ -271,7 +270,7 @@ namespace ThermalPrintingService.EasyBooking
                 if (objEBPrintData.EpsonLineFeed == false)
                 {
                     intCurrentStep = 21;
-                    for (int i = 0; i < Convert.ToInt32(objEBPrintData.LineFeeds); i++)
+                    for (int i = 0; i < objEBPrintData.LineFeeds; i++)
                     {
                         if (this._UserPass.ShowFooter)
                         {
@@ -308,7 +307,7 @@ namespace ThermalPrintingService.EasyBooking
             string strBarcode = "";
             // This split runs before the try block, so a failure here, such as a null number,
             // propagates without a log entry.
-            string[] splitLibCard = number.Split(new char[] { Convert.ToChar(objEBPrintData.ReceiptCardMaskCharacter) });
+            string[] splitLibCard = number.Split(new char[] { objEBPrintData.ReceiptCardMaskCharacter });
 
             intCurrentStep = 1;
 
@@ -319,15 +318,15 @@ namespace ThermalPrintingService.EasyBooking
                 if (objEBPrintData.ReceiptMaskType == "Show")
                 {
                     intCurrentStep = 2;
-                    for (int j = 0; j < (splitLibCard[0].Trim().Length - Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength)); j++)
+                    for (int j = 0; j < (splitLibCard[0].Trim().Length - objEBPrintData.ReceiptCardMaskLength); j++)
                     {
                         fill += objEBPrintData.ReceiptCardMaskCharacter.ToString();
                     }
                     intCurrentStep = 3;
-                    if (splitLibCard[0].Trim().Length >= Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength))
+                    if (splitLibCard[0].Trim().Length >= objEBPrintData.ReceiptCardMaskLength)
                     {
                         intCurrentStep = 301;
-                        strBarcode = fill + splitLibCard[0].Trim().Substring(splitLibCard[0].Trim().Length - Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength));
+                        strBarcode = fill + splitLibCard[0].Trim().Substring(splitLibCard[0].Trim().Length - objEBPrintData.ReceiptCardMaskLength);
                         intCurrentStep = 302;
                     }
                     else
@@ -341,17 +340,17 @@ namespace ThermalPrintingService.EasyBooking
                 else if (objEBPrintData.ReceiptMaskType == "Mask")
                 {
                     intCurrentStep = 5;
-                    for (int j = 0; j < Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength); j++)
+                    for (int j = 0; j < objEBPrintData.ReceiptCardMaskLength; j++)
                     {
                         fill += objEBPrintData.ReceiptCardMaskCharacter.ToString();
                     }
 
                     intCurrentStep = 6;
-                    if (splitLibCard[0].Trim().Length >= Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength))
+                    if (splitLibCard[0].Trim().Length >= objEBPrintData.ReceiptCardMaskLength)
                     {
 
                         intCurrentStep = 60;
-                        strBarcode = fill + splitLibCard[0].Trim().Remove(0, Convert.ToInt32(objEBPrintData.ReceiptCardMaskLength));
+                        strBarcode = fill + splitLibCard[0].Trim().Remove(0, objEBPrintData.ReceiptCardMaskLength);
                     }
                     else
                     {
@@ -399,7 +398,7 @@ namespace ThermalPrintingService.EasyBooking
 
             //Define header starting position
 
-            Point startPoint = new Point(0, Convert.ToInt32(objEBPrintData.ReceiptHeaderSpace));
+            Point startPoint = new Point(0, objEBPrintData.ReceiptHeaderSpace);
             intCurrentStep = 2;
 
             try
@@ -485,7 +484,7 @@ namespace ThermalPrintingService.EasyBooking
 
                     // Drawn 200 wide at every size. Only the height follows BarcodeSize.
                     using (Image barcodeImage = this._Barcode.GetImage())
-                        e.Graphics.DrawImage(barcodeImage, (pageWidth - startpos), startPoint.Y, 200, imageHeight);
+                        e.Graphics.DrawImage(barcodeImage, (pageWidth - startpos), startPoint.Y, imageWidth, imageHeight);
                     e.Graphics.FillRectangle(Brushes.White, startPoint.X, barcodeBlank, 250, barcodeSpace);
                     startPoint.Y += imageHeight - barcodeSpace + 5;
                     intCurrentStep = 20;
@@ -493,7 +492,7 @@ namespace ThermalPrintingService.EasyBooking
 
                 intCurrentStep = 21;
                 startPoint = CreateText(e, this._TextBody, startPoint, passFont);
-                startPoint.Y += Convert.ToInt32(objEBPrintData.ReceiptFooterSpace);
+                startPoint.Y += objEBPrintData.ReceiptFooterSpace;
 
 
                 intCurrentStep = 22;
@@ -501,7 +500,7 @@ namespace ThermalPrintingService.EasyBooking
                 // the print ends with 6 blank footer lines. The footer is put back after it is
                 // drawn, so a second Print on the same instance comes out the same.
                 string footerText = this._TextBoxFooter.Text;
-                for (int i = 0; i < Convert.ToInt32(objEBPrintData.LineFeeds); i++)
+                for (int i = 0; i < objEBPrintData.LineFeeds; i++)
                 {
                     this._TextBoxFooter.Text = this._TextBoxFooter.Text + " " + Environment.NewLine;
                 }
@@ -615,10 +614,6 @@ namespace ThermalPrintingService.EasyBooking
             intCurrentStep = 4;
             float textSizeHeight = 0.0F;
             Rectangle rect = new Rectangle(start.X, afterTextY, Convert.ToInt32(pagewidth), Convert.ToInt32(font.GetHeight()));
-            intCurrentStep = 5;
-
-            intCurrentStep = 6;
-
             intCurrentStep = 7;
             try
             {
@@ -640,8 +635,6 @@ namespace ThermalPrintingService.EasyBooking
                 textSize.Width = pagewidth;
                 rect.Width = Convert.ToInt32(textSize.Width) + 5;
                 rect.Height = Convert.ToInt32(textSize.Height);
-                intCurrentStep = 12;
-
                 intCurrentStep = 13;
                 foreach (string lin in text.Lines)
                 {
