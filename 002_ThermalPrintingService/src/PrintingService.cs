@@ -468,14 +468,14 @@ namespace ThermalPrintingService
                 e.Graphics.DrawString("My Bookings", _ebDeleteReservation.HeaderFont, Brushes.Black, 10, 0);
                 yPos = Convert.ToInt32(_ebDeleteReservation.HeaderFont.GetHeight()) * "My Bookings".Split('\n').Length + (int)(_ebDeleteReservation.HeaderFont.GetHeight() / 2); //Provide some space in case more headertext lines
 
-                string paymentReceiptBody = "";
-                paymentReceiptBody += "\n" + " Date:\t" + _ebDeleteReservation.StringDate;
-                paymentReceiptBody += "\n" + "\n" + " Starte Time:\t" + _ebDeleteReservation.StringStartTime;
-                paymentReceiptBody += "\n" + " End Time:\t" + _ebDeleteReservation.StringEndTime;
-                paymentReceiptBody += "\n" + " Resource Details:\t" + _ebDeleteReservation.DisplayName;
-                LogWriter("Body for printing the receipt: " + paymentReceiptBody);
-                e.Graphics.DrawString(paymentReceiptBody, _ebDeleteReservation.NormalFont, Brushes.Black, 10, yPos);
-                yPos = yPos + (int)(_ebDeleteReservation.NormalFont.GetHeight() * (paymentReceiptBody.Split('\n').Length + 1)); //For TimeStamp Line in next line
+                string deleteReceiptBody = "";
+                deleteReceiptBody += "\n" + " Date:\t" + _ebDeleteReservation.StringDate;
+                deleteReceiptBody += "\n" + "\n" + " Starte Time:\t" + _ebDeleteReservation.StringStartTime;
+                deleteReceiptBody += "\n" + " End Time:\t" + _ebDeleteReservation.StringEndTime;
+                deleteReceiptBody += "\n" + " Resource Details:\t" + _ebDeleteReservation.DisplayName;
+                LogWriter("Body for printing the receipt: " + deleteReceiptBody);
+                e.Graphics.DrawString(deleteReceiptBody, _ebDeleteReservation.NormalFont, Brushes.Black, 10, yPos);
+                yPos = yPos + (int)(_ebDeleteReservation.NormalFont.GetHeight() * (deleteReceiptBody.Split('\n').Length + 1)); //For TimeStamp Line in next line
             }
             catch (Exception ex)
             {

@@ -153,11 +153,11 @@ namespace ServiceConfigurations
                 var processName = "ServiceConfigurations";
                 // The list includes this process, so a count above one means another copy is
                 // running.
-                var action = Process.GetProcesses()
+                var instances = Process.GetProcesses()
                     .Where(p => p.ProcessName == processName)
                     .ToList();
                 // Checking the process name running or not
-                if (action.Count > 1)
+                if (instances.Count > 1)
                 {
                     LogMessage("Fail to start ServiceConfig because another instance is already running.");
                     MessageBox.Show("Fail to start ServiceConfig because another instance is already running.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -305,7 +305,7 @@ namespace ServiceConfigurations
 
         private List<string> GetInstalledPrinter(ref int DefaultPrinterIndex)
         {
-            string str;
+            string printerName;
             var allPrinters = new List<string>();
             // The first printer, unless a later one is the default.
             DefaultPrinterIndex = 0;
@@ -318,11 +318,11 @@ namespace ServiceConfigurations
                     // Only printers that are local and not flagged as network printers are listed.
                     if (!(bool)printer["Network"] && (bool)printer["Local"]) //Check whether local or network printer
                     {
-                        str = (string)printer["Name"];
-                        allPrinters.Add(str);
+                        printerName = (string)printer["Name"];
+                        allPrinters.Add(printerName);
                         if ((bool)printer["Default"] == true)
                         {
-                            DefaultPrinterIndex = allPrinters.IndexOf(str);
+                            DefaultPrinterIndex = allPrinters.IndexOf(printerName);
                         }
                     }
                 }

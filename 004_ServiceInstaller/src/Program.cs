@@ -133,7 +133,7 @@ namespace ServiceInstaller
                 WriteLineIfNotSilent($"[LOG] {Message}");
                 WriteLineIfNotSilent($"[LOG LOCATION] {logPath}");
             }
-            catch (Exception logUserSpecificError)
+            catch (Exception primaryLogError)
             {
                 // Fallback: try to write to temp directory
                 try
@@ -150,19 +150,19 @@ namespace ServiceInstaller
                     logPath = Path.Combine(Path.GetTempPath(), "ELMEVEXServiceInstaller_logs_" + DateTime.Now.ToString("yyyyMMdd") + ".txt");
                     sw = new StreamWriter(logPath, true);
                     
-                    string fallbackMessage = "[" + DateTime.Now.ToString("HH:mm:ss") + "] [FALLBACK LOG] Original log failed: " + logUserSpecificError.Message;
+                    string fallbackMessage = "[" + DateTime.Now.ToString("HH:mm:ss") + "] [FALLBACK LOG] Original log failed: " + primaryLogError.Message;
                     sw.WriteLine(fallbackMessage);
                     sw.WriteLine("[" + DateTime.Now.ToString("HH:mm:ss") + "] " + Message);
                     sw.Close();
 
                     // Only output to console/output window if not in silent mode
-                    WriteLineIfNotSilent($"[ERROR] Primary log failed: {logUserSpecificError.Message}");
+                    WriteLineIfNotSilent($"[ERROR] Primary log failed: {primaryLogError.Message}");
                     WriteLineIfNotSilent($"[FALLBACK LOG LOCATION] {logPath}");
                 }
                 catch (Exception fallbackError)
                 {
                     // Only output to console/output window if not in silent mode
-                    WriteLineIfNotSilent($"[CRITICAL] All logging failed. Primary error: {logUserSpecificError.Message}, Fallback error: {fallbackError.Message}");
+                    WriteLineIfNotSilent($"[CRITICAL] All logging failed. Primary error: {primaryLogError.Message}, Fallback error: {fallbackError.Message}");
                 }
             }
         }

@@ -304,7 +304,7 @@ namespace ThermalPrintingService.EasyBooking
         {
             int intCurrentStep = 0;
 
-            string strBarcode = "";
+            string strCardNumber = "";
             // This split runs before the try block, so a failure here, such as a null number,
             // propagates without a log entry.
             string[] splitLibCard = number.Split(new char[] { objEBPrintData.ReceiptCardMaskCharacter });
@@ -326,13 +326,13 @@ namespace ThermalPrintingService.EasyBooking
                     if (splitLibCard[0].Trim().Length >= objEBPrintData.ReceiptCardMaskLength)
                     {
                         intCurrentStep = 301;
-                        strBarcode = fill + splitLibCard[0].Trim().Substring(splitLibCard[0].Trim().Length - objEBPrintData.ReceiptCardMaskLength);
+                        strCardNumber = fill + splitLibCard[0].Trim().Substring(splitLibCard[0].Trim().Length - objEBPrintData.ReceiptCardMaskLength);
                         intCurrentStep = 302;
                     }
                     else
                     {
                         intCurrentStep = 303;
-                        strBarcode = fill + splitLibCard[0].Trim();
+                        strCardNumber = fill + splitLibCard[0].Trim();
                         intCurrentStep = 304;
                     }
                     intCurrentStep = 4;
@@ -350,18 +350,18 @@ namespace ThermalPrintingService.EasyBooking
                     {
 
                         intCurrentStep = 60;
-                        strBarcode = fill + splitLibCard[0].Trim().Remove(0, objEBPrintData.ReceiptCardMaskLength);
+                        strCardNumber = fill + splitLibCard[0].Trim().Remove(0, objEBPrintData.ReceiptCardMaskLength);
                     }
                     else
                     {
                         intCurrentStep = 61;
-                        strBarcode = fill;
+                        strCardNumber = fill;
                     }
                 }
                 else
                 {
                     intCurrentStep = 7;
-                    strBarcode = splitLibCard[0];
+                    strCardNumber = splitLibCard[0];
                     intCurrentStep = 8;
                 }
                 intCurrentStep = 9;
@@ -370,13 +370,13 @@ namespace ThermalPrintingService.EasyBooking
                 if (splitLibCard.Length > 1 && objEBPrintData.ShowAccountNameOnReceipt)
                 {
                     intCurrentStep = 10;
-                    strBarcode = strBarcode + " (" + splitLibCard[1] + ")";
+                    strCardNumber = strCardNumber + " (" + splitLibCard[1] + ")";
                     intCurrentStep = 11;
                 }
 
                 intCurrentStep = 12;
 
-                return strBarcode;
+                return strCardNumber;
             }
             catch (Exception ex)
             {
@@ -410,7 +410,7 @@ namespace ThermalPrintingService.EasyBooking
 
                 // Half the printable width, which is the horizontal centre. With a width of 280, a
                 // 200-wide barcode starts at x=40.
-                int pageWidth = Convert.ToInt32(e.Graphics.VisibleClipBounds.Width) / 2;
+                int pageCenter = Convert.ToInt32(e.Graphics.VisibleClipBounds.Width) / 2;
                 intCurrentStep = 5;
                 if (objEBPrintData.PrintReceiptQRCode)
                 {
@@ -440,7 +440,7 @@ namespace ThermalPrintingService.EasyBooking
                         intCurrentStep = 12;
                         int startpos = imageWidth / 2;
                         using (Image qrImage = this._QRCode.GetImage())
-                            e.Graphics.DrawImage(qrImage, (pageWidth - startpos), startPoint.Y, imageHeight, imageHeight);
+                            e.Graphics.DrawImage(qrImage, (pageCenter - startpos), startPoint.Y, imageHeight, imageHeight);
                         startPoint.Y += imageHeight + 5;
                         intCurrentStep = 13;
                     }
@@ -484,7 +484,7 @@ namespace ThermalPrintingService.EasyBooking
 
                     // Drawn 200 wide at every size. Only the height follows BarcodeSize.
                     using (Image barcodeImage = this._Barcode.GetImage())
-                        e.Graphics.DrawImage(barcodeImage, (pageWidth - startpos), startPoint.Y, imageWidth, imageHeight);
+                        e.Graphics.DrawImage(barcodeImage, (pageCenter - startpos), startPoint.Y, imageWidth, imageHeight);
                     e.Graphics.FillRectangle(Brushes.White, startPoint.X, barcodeBlank, 250, barcodeSpace);
                     startPoint.Y += imageHeight - barcodeSpace + 5;
                     intCurrentStep = 20;
@@ -607,7 +607,7 @@ namespace ThermalPrintingService.EasyBooking
 
             intCurrentStep = 3;
             SizeF textSize = new SizeF();
-            SizeF textSize2 = new SizeF();
+            SizeF lineSize = new SizeF();
             int startY = start.Y;
             int afterTextY = startY;
 
@@ -620,13 +620,13 @@ namespace ThermalPrintingService.EasyBooking
                 intCurrentStep = 8;
                 foreach (string lin in text.Lines)
                 {
-                    textSize2 = e.Graphics.MeasureString(lin, font);
+                    lineSize = e.Graphics.MeasureString(lin, font);
                     intCurrentStep = 9;
-                    if (textSize2.Width > textSize.Width) textSize.Width = textSize2.Width;
+                    if (lineSize.Width > textSize.Width) textSize.Width = lineSize.Width;
 
                     intCurrentStep = 10;
-                    textSizeHeight += textSize2.Height;
-                    textSize.Height = textSize2.Height;
+                    textSizeHeight += lineSize.Height;
+                    textSize.Height = lineSize.Height;
                     
                 }
                 intCurrentStep = 11;
