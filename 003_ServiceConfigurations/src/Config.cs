@@ -112,7 +112,6 @@ namespace ServiceConfigurations
                     using (StreamReader sr = new StreamReader(PathConfigFile))
                     {
                         string line = sr.ReadLine();
-                        sr.Close();
                         
                         // Only the first line of the file is used, and it must split into exactly
                         // five comma-separated fields. A printer name or ConfiguredBy value

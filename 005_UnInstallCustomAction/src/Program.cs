@@ -105,7 +105,6 @@ namespace UnInstallCustomAction
             try
             {
                 var fileName = "";
-                var now = DateTime.Now;
                 var files = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory).ToList();
                 // Only files whose own name, the part after the last path separator, starts with
                 // "logs_20" are removed. For example, "C:\App\logs_2024.txt" matches, while
